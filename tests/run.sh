@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Builds the program, then runs it as a user does, with a fresh XDG_DATA_HOME for its crash logs.
+cd "$(dirname "$0")/.." && dotnet build src -v q -nologo || exit 1
+exe=src/bin/Debug/net48/OneClick.exe passed=0 failed=0
+check() { if eval "$2"; then passed=$((passed+1)); else failed=$((failed+1)); echo "FAILED: $1"; fi; }
+
+export XDG_DATA_HOME=$(mktemp -d)
+timeout 10 xvfb-run -a mono $exe; rc=$?
+check "main window stays open" '[ $rc = 124 ] && ! ls $XDG_DATA_HOME/vibecoding-codex/logs/crash-* 2>/dev/null'
+
+export XDG_DATA_HOME=$(mktemp -d)
+DISPLAY= mono $exe
+check "failed start writes a crash log" 'grep -q "Could not open display" $XDG_DATA_HOME/vibecoding-codex/logs/crash-*.log'
+
+echo "$passed passed, $failed failed"
+[ $failed = 0 ]
