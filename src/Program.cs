@@ -48,9 +48,9 @@ static class Program
         string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                                   "vibecoding-codex", "logs");
         Directory.CreateDirectory(dir);
-        // Second-resolution timestamp: two failures in the same second overwrite one file.
+        // Second-resolution timestamp: two failures in the same second are appended to one file.
         string path = Path.Combine(dir, "crash-" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".log");
-        File.WriteAllText(path, ex == null ? "Unknown startup failure." : ex.ToString(), Encoding.UTF8);
+        File.AppendAllText(path, (ex == null ? "Unknown startup failure." : ex.ToString()) + Environment.NewLine, Encoding.UTF8);
         return path;
     }
 }

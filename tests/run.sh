@@ -9,8 +9,8 @@ timeout 10 xvfb-run -a mono $exe; rc=$?
 check "main window stays open" '[ $rc = 124 ] && ! ls $XDG_DATA_HOME/vibecoding-codex/logs/crash-* 2>/dev/null'
 
 export XDG_DATA_HOME=$(mktemp -d)
-DISPLAY= mono $exe
-check "failed start writes a crash log" 'grep -q "Could not open display" $XDG_DATA_HOME/vibecoding-codex/logs/crash-*.log'
+for i in 1 2; do DISPLAY= faketime '2026-01-01 00:00:00' mono $exe; done
+check "failed starts in one second both stay in the crash log" '[ "$(grep -c "Could not open display" $XDG_DATA_HOME/vibecoding-codex/logs/crash-20260101-000000.log)" = 2 ]'
 
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
